@@ -46,6 +46,7 @@ namespace LionBeachRacer
         protected override void CountdownOver()
         {
             base.CountdownOver();
+            Spawner.instance.StartMoving();
 
             // Only start spawning if we aren't in the tutorial
             if (!instance.TutorialActive())
