@@ -6,6 +6,9 @@ using System.Linq;
 using TMPro;
 using UnityEngine;
 using Object = UnityEngine.Object;
+using BriteRa;
+using LaserLightPanic;
+using LionBeachRacer;
 using Lion = LionBeachRacer;
 using Laser = LaserLightPanic;
 using Basket = BriteRa;
@@ -86,29 +89,21 @@ static class Program
 			Lion.GameManager manager = Object.FindObjectOfType<Lion.GameManager>();
 			Lion.TrophyActivator trophies = manager.GetComponent<Lion.TrophyActivator>();
 			trophies.trophy1 = trophies.trophy2 = trophies.trophy3 = trophies.trophy4 = trophies.trophy5 = round == 2;
-			Lion.PlayerController lion = manager.player;
-			Lion.PlayerRoar roar = lion.GetComponent<Lion.PlayerRoar>();
-			Lion.Spawner spawner = Object.FindObjectOfType<Lion.Spawner>();
+			PlayerController lion = manager.player;
+			PlayerRoar roar = lion.GetComponent<PlayerRoar>();
+			Spawner spawner = Object.FindObjectOfType<Spawner>();
 			PlayerHealth health = lion.GetComponent<PlayerHealth>();
 			Camera camera = Camera.main;
 			Watch("countdown", () => manager.countdownText.GetComponent<TMP_Text>().text);
 			Watch("paused", () => manager.IsPaused());
 			Watch("tutorial", () => manager.TutorialActive() ? "step " + manager.tutorial.currentStep : "off");
-			Watch("patterns", () => string.Join(", ", spawner.spawnPatternsNames));
-			Watch("map speed", () => spawner.GetSpeed() == 0 ? 0 : Near(spawner.mapSpeedWithoutKnockback, 100));
-			Watch("knocked back", () => spawner.GetSpeed() < 0);
-			Watch("lion", () => lion.GetComponent<GAF.Core.GAFBakedMovieClip>().sequence);
-			Watch("roar", () => roar.bigRoar.activeSelf ? roar.IsBigRoarActive() ? "big roar" : "roar" : "none");
-			Watch("head", () => roar.head.sprite.name);
-			Watch("lives", () => health.lives);
-			Watch("invincible", () => health.IsInvincible());
+			Watch("map", () => (spawner.GetSpeed() < 0 ? "knocked back" : "speed " + (spawner.GetSpeed() == 0 ? 0 : Near(spawner.mapSpeedWithoutKnockback, 100))) + "; patterns " + string.Join(", ", spawner.spawnPatternsNames));
+			Watch("lion", () => $"{lion.GetComponent<GAF.Core.GAFBakedMovieClip>().sequence}{(roar.bigRoar.activeSelf ? roar.IsBigRoarActive() ? ", big roar" : ", roar" : "")}, head {roar.head.sprite.name}");
+			Watch("lives", () => health.lives + (health.IsInvincible() ? ", invincible" : ""));
 			Watch("score", () => lion.GetComponent<PlayerScore>().GetScore());
-			Watch("on map", () => string.Join(", ", Object.FindObjectsOfType<Lion.Entity>().Where(e => !(e is Lion.Cloud)).GroupBy(e => e.name).OrderBy(g => g.Key).Select(g => g.Count() + " " + g.Key)));
-			Watch("stalactite", () => string.Join(", ", Object.FindObjectsOfType<Lion.StalaciteVariation>().Select(o => o.stalaciteObjects[0].activeSelf ? "hanging" : "rock")));
-			Watch("rose shield", () => trophies.roseShield.gameObject.activeSelf);
-			Watch("second chance", () => manager.IsSecondChanceActive());
-			Watch("menu", () => manager.menu.activeSelf);
-			Watch("achievement", () => PlayerPrefs.GetInt(AchievementController.LION_ACHIEV_ID) + "%");
+			Watch("on map", () => string.Join(", ", Object.FindObjectsOfType<Entity>().Where(e => !(e is Cloud)).GroupBy(e => e.GetComponent<StalaciteVariation>() is StalaciteVariation v ? v.stalaciteObjects[0].activeSelf ? "Stalactite" : "Rock" : e.name).OrderBy(g => g.Key).Select(g => g.Count() + " " + g.Key)));
+			Watch("trophies", () => $"rose shield {trophies.roseShield.gameObject.activeSelf}, second chance {manager.IsSecondChanceActive()}");
+			Watch("menu", () => manager.menu.activeSelf + ", achievement " + PlayerPrefs.GetInt(AchievementController.LION_ACHIEV_ID) + "%");
 			Watch("enemy shot", () => string.Join(", ", Object.FindObjectsOfType<Lion.Bullet>().Select(b => "flying, turned " + b.transform.localRotation.eulerAngles.z)));
 
 			float nextRoar = 0, nextJump = 0, nextTutorialTouch = 0, nextStatus = 0;
@@ -119,7 +114,7 @@ static class Program
 				if (time >= nextStatus)
 				{
 					nextStatus += 10;
-					Say($"camera y {camera.transform.position.y:0}, size {camera.orthographicSize:0}; skies at x {string.Join(", ", Object.FindObjectOfType<Lion.BackgroundScroller>().backgrounds.Select(b => b.transform.localPosition.x.ToString("0")))}; palms at {Object.FindObjectOfType<LionFollower>().transform.position}; clouds {Object.FindObjectsOfType<Lion.Cloud>().Length}");
+					Say($"camera y {camera.transform.position.y:0}, size {camera.orthographicSize:0}; skies at x {string.Join(", ", Object.FindObjectOfType<BackgroundScroller>().backgrounds.Select(b => b.transform.localPosition.x.ToString("0")))}; palms at y {Object.FindObjectOfType<LionFollower>().transform.position.y:0}; clouds {Object.FindObjectsOfType<Cloud>().Length}");
 				}
 				if (manager.TutorialActive())
 				{
@@ -152,8 +147,8 @@ static class Program
 				}
 				// Roars at enemies ahead, jumps over gaps in the ground, and in the first game now and then for fun.
 				float ahead = lion.transform.position.x + 150;
-				bool gapAhead = !Object.FindObjectsOfType<Lion.Entity>().Any(e => e.tag == "Ground" && e.GetComponent<Collider2D>().bounds.min.x < ahead && e.GetComponent<Collider2D>().bounds.max.x > ahead);
-				bool enemyAhead = Object.FindObjectsOfType<Lion.Enemy>().Any(e => !e.IsDying() && e.transform.position.x - lion.transform.position.x is > 100 and < 500);
+				bool gapAhead = !Object.FindObjectsOfType<Entity>().Any(e => e.tag == "Ground" && e.GetComponent<Collider2D>().bounds.min.x < ahead && e.GetComponent<Collider2D>().bounds.max.x > ahead);
+				bool enemyAhead = Object.FindObjectsOfType<Enemy>().Any(e => !e.IsDying() && e.transform.position.x - lion.transform.position.x is > 100 and < 500);
 				if (enemyAhead && time >= nextRoar)
 				{
 					TouchScreen(true);
@@ -171,7 +166,7 @@ static class Program
 
 	static void PlayLaser()
 	{
-		Laser.WaveText wave = null;
+		WaveText wave = null;
 		NewGame("Laser Light Panic: every trophy brought in", () => wave = Scenes.Laser());
 		Laser.GameManager manager = Object.FindObjectOfType<Laser.GameManager>();
 		Laser.TrophyActivator trophies = manager.GetComponent<Laser.TrophyActivator>();
@@ -185,13 +180,31 @@ static class Program
 		Watch("extra heart", () => trophies.extraHeart.activeSelf);
 		Watch("costume", () => player.costumePrefix);
 		Watch("weapon", () => player.currentWeapon.shotsPerSecond + " shots/s" + (player.currentWeapon.weaponTimer > 0 ? ", timed" : ""));
-		Watch("score shown", () => Object.FindObjectOfType<Laser.UIManager>().enemiesText.text);
+		Watch("score shown", () => Object.FindObjectOfType<UIManager>().enemiesText.text);
 		Watch("wave text", () => wave.gameObject.activeSelf ? $"{wave.text.text} at y {Near(wave.transform.position.y, 50)}, alpha {Near(wave.text.color.a, 0.5f):0.0}" : "hidden");
 		Watch("axe thrower", () => trophies.axeThrower.activeSelf);
 		Watch("floor plating", () => trophies.floorPlating.activeSelf);
 
 		float nextTouch = 4, nextSay = 4;
-		int stage = 0;
+		Action script = Steps(
+			(() => time >= 14, () =>
+			{
+				Say("wave 1 begins, as a wave spawner would show it");
+				wave.SetWaveNumber(1);
+				wave.gameObject.SetActive(true);
+			}),
+			(() => time >= 16, () =>
+			{
+				Say("a timed weapon picked up (10 shots/s for 2 s), fired at once with ForceFire");
+				player.currentWeapon = new Weapon(player.currentWeapon.fireWeapon, 10, 2);
+				player.currentWeapon.ForceFire(player.gameObject);
+			}),
+			(() => time >= 22, () =>
+			{
+				Say("the axe thrower and floor plating buttons pressed");
+				trophies.UseTrophy2();
+				trophies.UseTrophy3();
+			}));
 		Play(36, () =>
 		{
 			if (time >= nextTouch)
@@ -207,27 +220,7 @@ static class Program
 					nextSay = time + 1;
 				}
 			}
-			if (stage == 0 && time >= 14)
-			{
-				Say("wave 1 begins, as a wave spawner would show it");
-				wave.SetWaveNumber(1);
-				wave.gameObject.SetActive(true);
-				stage++;
-			}
-			if (stage == 1 && time >= 16)
-			{
-				Say("a timed weapon picked up (10 shots/s for 2 s), fired at once with ForceFire");
-				player.currentWeapon = new Laser.Weapon(player.currentWeapon.fireWeapon, 10, 2);
-				player.currentWeapon.ForceFire(player.gameObject);
-				stage++;
-			}
-			if (stage == 2 && time >= 22)
-			{
-				Say("the axe thrower and floor plating buttons pressed");
-				trophies.UseTrophy2();
-				trophies.UseTrophy3();
-				stage++;
-			}
+			script();
 		});
 	}
 
@@ -235,7 +228,7 @@ static class Program
 	{
 		NewGame("Basket game", Scenes.Basket);
 		Basket.PlayerInput catcher = Object.FindObjectOfType<Basket.GameManager>().player;
-		Basket.BasketScript basket = catcher.basket;
+		BasketScript basket = catcher.basket;
 		Watch("in basket", () => basket.GetCapacity());
 		Watch("score", () => catcher.GetComponent<PlayerScore>().GetScore());
 		Watch("face", () => catcher.face.GetBakedMovieClip().sequence);
@@ -244,29 +237,30 @@ static class Program
 		Watch("catcher x", () => Near(catcher.transform.position.x, 100));
 		Watch("stack leans", () => string.Join(", ", basket.transform.Cast<Transform>().Where(t => t.tag == "Good").Select(t => Near(t.localPosition.x, 5))));
 		Watch("camera x", () => Near(Camera.main.transform.position.x, 50));
-		Watch("falling", () => string.Join(", ", Object.FindObjectsOfType<Basket.FallingObject>().Where(f => !f.stopMoving).GroupBy(f => f.tag).Select(g => g.Count() + " " + g.Key)));
+		Watch("falling", () => string.Join(", ", Object.FindObjectsOfType<FallingObject>().Where(f => !f.stopMoving).GroupBy(f => f.tag).Select(g => g.Count() + " " + g.Key)));
 		Watch("lapis shots", () => Object.FindObjectsOfType<Basket.Bullet>().Length);
 
-		int stage = 0;
-		Play(9, () =>
+		Play(9, Steps(
+			(() => time >= 0.5f, () => Lapis(Object.FindObjectsOfType<FallingObject>().First(f => f.transform.position.x > 500).gameObject)),
+			(() => time >= 1.5f, () => Lapis(null)),
+			(() => time >= 3.4f, () => Tap(new Vector3(-250, -600), "touch to the left of the catcher")),
+			(() => time >= 4f, () => Tap(new Vector3(0, -600), "touch back under the falling things")),
+			(() => time >= 4.6f, () => Tap(basket.transform.position, "tap on the basket, which holds one thing")),
+			(() => basket.GetCapacity() == 2, () => Tap(basket.transform.position, "tap on the basket, which holds two things")),
+			(() => time >= 7, () => Tap(new Vector3(-900, -600), "touch far to the left"))));
+	}
+
+	// Each step in turn, once its moment has come.
+	static Action Steps(params (Func<bool> when, Action act)[] steps)
+	{
+		int next = 0;
+		return () =>
 		{
-			Action next = stage switch
+			if (next < steps.Length && steps[next].when())
 			{
-				0 when time >= 0.5f => () => Lapis(new Vector3(0, -300), Object.FindObjectsOfType<Basket.FallingObject>().First(f => f.transform.position.x > 500).gameObject),
-				1 when time >= 1.5f => () => Lapis(new Vector3(0, -300), null),
-				2 when time >= 3.4f => () => Tap(new Vector3(-250, -600), "touch to the left of the catcher"),
-				3 when time >= 4f => () => Tap(new Vector3(0, -600), "touch back under the falling things"),
-				4 when time >= 4.6f => () => Tap(basket.transform.position, "tap on the basket, which holds one thing"),
-				5 when basket.GetCapacity() == 2 => () => Tap(basket.transform.position, "tap on the basket, which holds two things"),
-				6 when time >= 7 => () => Tap(new Vector3(-900, -600), "touch far to the left"),
-				_ => null,
-			};
-			if (next != null)
-			{
-				next();
-				stage++;
+				steps[next++].act();
 			}
-		});
+		};
 	}
 
 	static void Tap(Vector3 world, string what)
@@ -276,11 +270,11 @@ static class Program
 	}
 
 	// A lapis shot, as the game's shooter would fire it: at a thing, or at the sky.
-	static void Lapis(Vector3 from, GameObject target)
+	static void Lapis(GameObject target)
 	{
 		Say(target ? "lapis shot at the bad things on the right" : "lapis shot into the empty sky");
 		Basket.Bullet shot = ObjectPool.SpawnGameObject(Scenes.prefabs.Find("Lapis").gameObject).GetComponent<Basket.Bullet>();
-		shot.transform.position = from;
+		shot.transform.position = new Vector3(0, -300);
 		shot.SetTargetPosition(new Vector3(-700, 900));
 		shot.SetTargetObject(target);
 	}

@@ -5,7 +5,9 @@ using System.Reflection;
 using GAF.Core;
 using TMPro;
 using UnityEngine;
-using UnityEngine.UI;
+using BriteRa;
+using LaserLightPanic;
+using LionBeachRacer;
 using Lion = LionBeachRacer;
 using Laser = LaserLightPanic;
 using Basket = BriteRa;
@@ -110,24 +112,23 @@ public static class Scenes
 	public static void Lion()
 	{
 		Camera camera = MainCamera();
-		Lion.CameraFollow follow = camera.gameObject.AddComponent<Lion.CameraFollow>();
+		CameraFollow follow = camera.gameObject.AddComponent<CameraFollow>();
 		Set(follow, "zoomAmount", 300f);
 		GameObject managerObject = Make("GameManager");
 		Lion.GameManager manager = managerObject.AddComponent<Lion.GameManager>();
 		Lion.TrophyActivator trophies = managerObject.AddComponent<Lion.TrophyActivator>();
 		Manager(manager);
 		manager.failClip = Clip("fail");
-		manager.successClip = Clip("success");
 
 		GameObject lion = Make("Lion", null, -500, 0, "Player", 2);
-		Lion.PlayerController player = Box<Lion.PlayerController>(lion, 200, 200, false);
+		PlayerController player = Box<PlayerController>(lion, 200, 200, false);
 		player.enabled = false;
 		player.jumpClip = Clip("jump");
 		player.excitedClips = new[] { Clip("excited") };
 		follow.trackingObject = manager.player = player;
-		Lion.PlayerRoar roar = lion.AddComponent<Lion.PlayerRoar>();
+		PlayerRoar roar = lion.AddComponent<PlayerRoar>();
 		roar.bigRoar = Inactive(Make("BigRoar", lion.transform, 250, 0, layer: 2));
-		Box<Lion.BigRoar>(roar.bigRoar, 400, 300, true);
+		Box<BigRoar>(roar.bigRoar, 400, 300, true);
 		roar.head = Make("Head", lion.transform, 80, 60).AddComponent<SpriteRenderer>();
 		roar.head.sprite = roar.normalHead = Art("lion_head");
 		roar.roarHead = Art("lion_roar_head");
@@ -142,27 +143,26 @@ public static class Scenes
 		};
 
 		GameObject shield = Inactive(Make("RoseShield", layer: 2));
-		trophies.roseShield = Box<Lion.RoseShield>(shield, 400, 400, true);
+		trophies.roseShield = Box<RoseShield>(shield, 400, 400, true);
 		trophies.roseShield.target = lion.transform;
 		Set(trophies.roseShield, "shieldStartClip", Clip("shield_start"));
 		Set(trophies.roseShield, "shieldHitSound", Clip("shield_hit"));
 		Animated(shield, ("lion_bubble_burst", 10));
-		trophies.trophy1Clip = Inactive(Make("Trophy1")).AddComponent<GAFBakedMovieClip>();
 
 		Tutorial<Lion.Tutorial>(manager, 5);
 		((Lion.Tutorial)manager.tutorial).player = player;
 
-		Lion.ParticleClouds clouds = Make("ParticleClouds").AddComponent<Lion.ParticleClouds>();
+		ParticleClouds clouds = Make("ParticleClouds").AddComponent<ParticleClouds>();
 		clouds.systems = new List<ParticleSystem> { clouds.gameObject.AddComponent<ParticleSystem>() };
 		Set(manager, "clouds", clouds);
 
 		Make("GemParticles", prefabs).AddComponent<ParticleSystem>();
 		GameObject heart = Make("Heart", prefabs, tag: "Good", layer: 2);
-		Box<Lion.DroppedHeart>(heart, 100, 100, true).pickupClip = Clip("heart");
+		Box<DroppedHeart>(heart, 100, 100, true).pickupClip = Clip("heart");
 		GameObject gem = Gem(prefabs, 0, 0);
 		Box<Lion.Bullet>(Make("EnemyShot", prefabs, tag: "Bad", layer: 2), 50, 50, true);
 
-		Lion.Spawner spawner = Make("Spawner").AddComponent<Lion.Spawner>();
+		Spawner spawner = Make("Spawner").AddComponent<Spawner>();
 		spawner.mapYOffset = 268;
 		spawner.baseMapSpeed = spawner.mapSpeed = 600;
 		spawner.finalMapSpeed = 1200;
@@ -171,7 +171,7 @@ public static class Scenes
 		spawner.afterRoarPlatform.name = "AfterRoarPlatform";
 		spawner.cloudPrefab = Make("Cloud", prefabs, layer: 2);
 		spawner.cloudPrefab.AddComponent<SpriteRenderer>();
-		spawner.cloudPrefab.AddComponent<Lion.Cloud>().spriteArray = new[] { Art("cloud", 400, 200) };
+		spawner.cloudPrefab.AddComponent<Cloud>().spriteArray = new[] { Art("cloud", 400, 200) };
 
 		// Pattern positions are from the map's right edge (+800) and the ground line.
 		Transform tutorial = Pattern(spawner, "Tutorial");
@@ -186,24 +186,24 @@ public static class Scenes
 		Ground(first, 200, -100, 2000);
 		Crab(first, 700);
 		Gem(first, 300, 550);
-		Lion.RandomCollectible collectible = Make("RandomCollectible", first, -200, 1000).AddComponent<Lion.RandomCollectible>();
+		RandomCollectible collectible = Make("RandomCollectible", first, -200, 1000).AddComponent<RandomCollectible>();
 		collectible.prefabs = new List<GameObject> { heart, gem };
 		Transform second = Pattern(spawner, "Pattern2");
 		Ground(second, 200, -100, 2000);
 		Crab(second, 1000);
-		Lion.StalaciteVariation obstacle = Make("Obstacle", second, 400, 400, layer: 2).AddComponent<Lion.StalaciteVariation>();
-		obstacle.gameObject.AddComponent<Lion.Entity>();
+		StalaciteVariation obstacle = Make("Obstacle", second, 400, 400, layer: 2).AddComponent<StalaciteVariation>();
+		obstacle.gameObject.AddComponent<Entity>();
 		obstacle.stalaciteObjects = new List<GameObject> { Make("Stalactite", obstacle.transform, 0, 700) };
 		obstacle.normalObjects = new List<GameObject> { Make("Rock", obstacle.transform, 0, 50) };
 
-		GameObject backgrounds = Make("Backgrounds", null, 0, 0);
-		backgrounds.AddComponent<Lion.BackgroundScroller>().backgrounds = new List<GameObject> { Make("Sky0", backgrounds.transform, -2000, 0), Make("Sky1", backgrounds.transform, 48, 0) };
+		GameObject backgrounds = Make("Backgrounds");
+		backgrounds.AddComponent<BackgroundScroller>().backgrounds = new List<GameObject> { Make("Sky0", backgrounds.transform, -2000, 0), Make("Sky1", backgrounds.transform, 48, 0) };
 		LionFollower palms = Make("Palms", null, 0, -300).AddComponent<LionFollower>();
 		palms.target = lion.transform;
 		palms.movementEffect = 0.5f;
 	}
 
-	static Transform Pattern(Lion.Spawner spawner, string name)
+	static Transform Pattern(Spawner spawner, string name)
 	{
 		spawner.patterns ??= new List<GameObject>();
 		spawner.patterns.Add(Inactive(Make(name, spawner.transform)));
@@ -213,29 +213,29 @@ public static class Scenes
 	static GameObject Ground(Transform parent, float x, float y, float width)
 	{
 		GameObject ground = Make("Ground", parent, x, y, "Ground");
-		Box<Lion.Entity>(ground, width, 1000, false);
+		Box<Entity>(ground, width, 1000, false);
 		return ground;
 	}
 
 	static void Crab(Transform parent, float x)
 	{
 		GameObject crab = Make("crab", parent, x, 475, "Bad", 2);
-		Box<Lion.Enemy>(crab, 150, 150, true).onDeathSound = Clip("crab_death");
+		Box<Enemy>(crab, 150, 150, true).onDeathSound = Clip("crab_death");
 		Animated(crab, ("crab_idle", 8), ("crab_death", 12));
 	}
 
 	static GameObject Gem(Transform parent, float x, float y)
 	{
 		GameObject gem = Make("Gem", parent, x, y, "Good", 2);
-		Lion.GemPickup pickup = Box<Lion.GemPickup>(gem, 80, 80, true);
+		GemPickup pickup = Box<GemPickup>(gem, 80, 80, true);
 		Set(pickup, "pickupSound", Clip("gem"));
 		Set(pickup, "pickupParticleSystem", prefabs.Find("GemParticles").gameObject);
-		gem.AddComponent<Lion.CollectibleFlying>();
+		gem.AddComponent<CollectibleFlying>();
 		return gem;
 	}
 
 	// Laser Light Panic: the player at the bottom moves to each touch and fires its weapon.
-	public static Laser.WaveText Laser()
+	public static WaveText Laser()
 	{
 		MainCamera();
 		GameObject managerObject = Make("GameManager");
@@ -245,7 +245,7 @@ public static class Scenes
 
 		GameObject player = Make("Player", null, 0, -600, "Player");
 		manager.player = player.AddComponent<Laser.PlayerInput>();
-		manager.player.weapon = new Laser.Weapon(null, 4) { shootClip = Clip("laser") };
+		manager.player.weapon = new Weapon(null, 4) { shootClip = Clip("laser") };
 		manager.player.laserPrefab = Make("Laser", prefabs);
 		player.AddComponent<PlayerHealth>().materials = new List<Material>();
 		player.AddComponent<PlayerScore>();
@@ -254,14 +254,12 @@ public static class Scenes
 		trophies.extraHeart = Inactive(Make("ExtraHeart"));
 		trophies.axeThrower = Inactive(Make("AxeThrower"));
 		trophies.floorPlating = Inactive(Make("FloorPlating", null, 0, -700));
-		trophies.floorPlating.AddComponent<Laser.FloorPlating>();
-		trophies.axesButton = Make("AxesButton").AddComponent<Button>();
-		trophies.floorButton = Make("FloorButton").AddComponent<Button>();
+		trophies.floorPlating.AddComponent<FloorPlating>();
 		Tutorial<Laser.Tutorial>(manager, 3);
 
-		Make("UI").AddComponent<Laser.UIManager>().enemiesText = Make("EnemiesText").AddComponent<TMP_Text>();
+		Make("UI").AddComponent<UIManager>().enemiesText = Make("EnemiesText").AddComponent<TMP_Text>();
 		GameObject wave = Inactive(Make("WaveText", null, 0, 200));
-		Laser.WaveText waveText = wave.AddComponent<Laser.WaveText>();
+		WaveText waveText = wave.AddComponent<WaveText>();
 		waveText.text = wave.AddComponent<TMP_Text>();
 		return waveText;
 	}
@@ -270,7 +268,7 @@ public static class Scenes
 	public static void Basket()
 	{
 		Camera camera = MainCamera();
-		camera.gameObject.AddComponent<Basket.ScreenShake>();
+		camera.gameObject.AddComponent<ScreenShake>();
 		CameraFollower follower = camera.gameObject.AddComponent<CameraFollower>();
 		Set(follower, "maxMovement", 300f);
 		Set(follower, "movementKoefficient", 0.5f);
@@ -285,12 +283,12 @@ public static class Scenes
 		Animated(player, ("hurt", 6), ("get", 6));
 		manager.player.face = Animated(Make("Face", player.transform, 0, 150));
 		GameObject basket = Make("Basket", player.transform, 0, 100);
-		Basket.BasketScript basketScript = manager.player.basket = Box<Basket.BasketScript>(basket, 300, 100, false);
+		BasketScript basketScript = manager.player.basket = Box<BasketScript>(basket, 300, 100, false);
 		basketScript.playerInput = manager.player;
 		basketScript.scoreKeeper = player.AddComponent<PlayerScore>();
 		Set(basketScript, "catchClips", new[] { Clip("catch") });
 		Set(basketScript, "collectClips", new[] { Clip("collect") });
-		basketScript.topColliderObject = Box<Basket.BasketTopCollider>(Make("BasketTop", basket.transform), 300, 40, true);
+		basketScript.topColliderObject = Box<BasketTopCollider>(Make("BasketTop", basket.transform), 300, 40, true);
 		basketScript.topColliderObject.basketScript = basketScript;
 
 		Falling("Good", 0, 0);
@@ -306,7 +304,7 @@ public static class Scenes
 	static void Falling(string tag, float x, float y)
 	{
 		GameObject thing = Make(tag + "Thing", null, x, y, tag);
-		Box<Basket.FallingObject>(thing, 100, 100, true);
+		Box<FallingObject>(thing, 100, 100, true);
 		thing.AddComponent<SpriteRenderer>().sprite = Art(tag, 100, 100);
 	}
 }

@@ -12,11 +12,11 @@ namespace UnityEngine
 
 		public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
 
-		public Vector3 min { get { return center - extents; } }
-		public Vector3 max { get { return center + extents; } }
+		public Vector3 min => center - extents;
+		public Vector3 max => center + extents;
 
-		public bool Contains(Vector3 p) { return p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y; }
-		internal bool Overlaps(Bounds b) { return min.x < b.max.x && b.min.x < max.x && min.y < b.max.y && b.min.y < max.y; }
+		public bool Contains(Vector3 p) => p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y;
+		internal bool Overlaps(Bounds b) => min.x < b.max.x && b.min.x < max.x && min.y < b.max.y && b.min.y < max.y;
 	}
 
 	public abstract class Collider2D : Behaviour
@@ -57,7 +57,7 @@ namespace UnityEngine
 		int value;
 
 		public static int NameToLayer(string layerName) { return Array.IndexOf(new[] { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" }, layerName); }
-		public static implicit operator int(LayerMask mask) { return mask.value; }
+		public static implicit operator int(LayerMask mask) => mask.value;
 		public static implicit operator LayerMask(int value) { return new LayerMask { value = value }; }
 	}
 
@@ -67,7 +67,7 @@ namespace UnityEngine
 		public Vector2 point, normal;
 		public float distance;
 
-		public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
+		public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
 	}
 
 	public static class Physics2D
@@ -119,8 +119,8 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 5;
-		public float aspect { get { return (float)Screen.width / Screen.height; } }
-		public static Camera main { get { return Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.tag == "MainCamera"); } }
+		public float aspect => (float)Screen.width / Screen.height;
+		public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.tag == "MainCamera");
 
 		public Vector3 ScreenToWorldPoint(Vector3 p)
 		{
@@ -143,15 +143,15 @@ namespace UnityEngine
 	public class SpriteRenderer : Behaviour
 	{
 		public Sprite sprite;
-		public Bounds bounds { get { return new Bounds(transform.position, sprite ? sprite.size : new Vector2()); } }
+		public Bounds bounds => new Bounds(transform.position, sprite ? sprite.size : new Vector2());
 	}
 
 	public class Material : Object
 	{
 		Dictionary<string, float> floats = new Dictionary<string, float>();
 
-		public void SetFloat(string property, float value) { floats[property] = value; }
-		public float GetFloat(string property) { return floats.GetValueOrDefault(property); }
+		public void SetFloat(string property, float value) => floats[property] = value;
+		public float GetFloat(string property) => floats.GetValueOrDefault(property);
 	}
 
 	public class CanvasGroup : Behaviour
@@ -163,8 +163,8 @@ namespace UnityEngine
 	{
 		public bool isPaused { get; private set; }
 
-		public void Pause() { isPaused = true; }
-		public void Play() { isPaused = false; }
+		public void Pause() => isPaused = true;
+		public void Play() => isPaused = false;
 	}
 
 	public class AudioClip : Object
@@ -180,7 +180,7 @@ namespace UnityEngine
 		public float volume = 1;
 		float end;
 
-		public bool isPlaying { get { return Time.time < end; } }
-		public void Play() { end = Time.time + (clip ? clip.length : 0); }
+		public bool isPlaying => Time.time < end;
+		public void Play() => end = Time.time + (clip ? clip.length : 0);
 	}
 }

@@ -37,9 +37,9 @@ namespace GAF.Core
 		bool loop, playing;
 		float frame;
 
-		public int currentFrameNumber { get { return (int)frame; } }
-		public bool isPlaying() { return playing; }
-		public void setColorAndOffset(Vector4 color, Vector4 offset) { this.color = color; }
+		public int currentFrameNumber => (int)frame;
+		public bool isPlaying() => playing;
+		public void setColorAndOffset(Vector4 color, Vector4 offset) => this.color = color;
 
 		public void setSequence(string name, bool loop)
 		{
@@ -100,7 +100,7 @@ public static class LeanTween
 		return Add(group.gameObject, time, p => group.alpha = from + (to - from) * p);
 	}
 
-	public static bool isTweening(GameObject go) { return tweens.Exists(t => t.target == go); }
+	public static bool isTweening(GameObject go) => tweens.Exists(t => t.target == go);
 
 	static LTDescr Add(GameObject target, float duration, Action<float> apply)
 	{

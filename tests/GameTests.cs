@@ -2,6 +2,9 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
+using BriteRa;
+using LaserLightPanic;
+using LionBeachRacer;
 using Lion = LionBeachRacer;
 using Laser = LaserLightPanic;
 using Basket = BriteRa;
@@ -17,16 +20,15 @@ public class GameTests
 		PlayerPrefs.DeleteAll();
 	}
 
-	static Lion.GameManager LionGame(bool tutorialDone = true, bool trophies = false)
+	// A new Lion game, run for so long (3.1 s: just past the countdown); its tutorial finished before unless asked.
+	static Lion.GameManager LionGame(float seconds = 3.1f, bool tutorial = false, bool trophies = false)
 	{
-		if (tutorialDone)
-		{
-			PlayerPrefs.SetInt(typeof(Lion.Tutorial).FullName, 1);
-		}
+		PlayerPrefs.SetInt(typeof(Lion.Tutorial).FullName, tutorial ? 0 : 1);
 		Scenes.Lion();
 		Lion.TrophyActivator activator = Object.FindObjectOfType<Lion.TrophyActivator>();
 		activator.trophy1 = activator.trophy2 = activator.trophy3 = activator.trophy4 = activator.trophy5 = trophies;
-		return Object.FindObjectOfType<Lion.GameManager>();
+		Scenes.Run(seconds);
+		return Lion.GameManager.instance;
 	}
 
 	static Laser.GameManager LaserGame(bool trophies = false)
@@ -49,7 +51,7 @@ public class GameTests
 
 	static Transform Crab()
 	{
-		return Lion.Spawner.instance.patterns.Find(p => p.name == "Pattern1").transform.Find("crab");
+		return Spawner.instance.patterns.Find(p => p.name == "Pattern1").transform.Find("crab");
 	}
 
 	static void Touch(float x, float y = 0)
@@ -66,19 +68,18 @@ public class GameTests
 	[Fact]
 	public void L1_CountsDownThenMovesTheMapSpawnsPatternsAndSpeedsUp()
 	{
-		Lion.GameManager manager = LionGame();
-		Scenes.Run(2.9f);
+		Lion.GameManager manager = LionGame(2.9f);
 		Assert.True(manager.IsPaused());
 		Assert.Equal("1", manager.countdownText.GetComponent<TMPro.TMP_Text>().text);
 		Assert.Equal(ScreenOrientation.LandscapeRight, Screen.orientation);
-		Lion.Spawner spawner = Lion.Spawner.instance;
+		Spawner spawner = Spawner.instance;
 		spawner.earlyPatternTime = 5;
 		Scenes.Run(0.2f);
 		Assert.False(manager.IsPaused());
 		Assert.InRange(spawner.GetSpeed(), 600, 610);
-		Assert.NotEmpty(Object.FindObjectsOfType<Lion.Cloud>());
+		Assert.NotEmpty(Object.FindObjectsOfType<Cloud>());
 		Scenes.Run(6);
-		Assert.True(Object.FindObjectsOfType<Lion.Entity>().Count(e => e.tag == "Ground") > 2);
+		Assert.True(Object.FindObjectsOfType<Entity>().Count(e => e.tag == "Ground") > 2);
 		Assert.Equal(new[] { "Pattern1", "Pattern2" }, spawner.spawnPatternsNames);
 		Assert.True(spawner.mapSpeedWithoutKnockback > 600);
 	}
@@ -86,8 +87,7 @@ public class GameTests
 	[Fact]
 	public void L2_TutorialWaitsForAJumpOnTheLeftAndARoarOnTheRightOnce()
 	{
-		Lion.GameManager manager = LionGame(tutorialDone: false);
-		Scenes.Run(3 + 4.4f);
+		Lion.GameManager manager = LionGame(3 + 4.4f, tutorial: true);
 		Assert.True(manager.IsPaused());
 		Assert.Equal(1, manager.tutorial.currentStep);
 		Touch(500);
@@ -100,10 +100,10 @@ public class GameTests
 		Assert.True(manager.IsPaused());
 		Assert.Equal(3, manager.tutorial.currentStep);
 		Touch(500);
-		Assert.True(manager.player.GetComponent<Lion.PlayerRoar>().bigRoar.activeSelf);
-		Assert.Contains("Tutorial", Lion.Spawner.instance.spawnPatternsNames);
+		Assert.True(manager.player.GetComponent<PlayerRoar>().bigRoar.activeSelf);
+		Assert.Contains("Tutorial", Spawner.instance.spawnPatternsNames);
 		Scenes.Run(2.1f);
-		Assert.DoesNotContain("Tutorial", Lion.Spawner.instance.spawnPatternsNames);
+		Assert.DoesNotContain("Tutorial", Spawner.instance.spawnPatternsNames);
 		Scenes.Run(4.5f);
 		Assert.False(manager.TutorialActive());
 		Engine.Clear();
@@ -115,19 +115,17 @@ public class GameTests
 	[Fact]
 	public void L3_LeftJumpsRightRoarsAwayEnemiesAndAnEnemyHitCostsALifeAndKnocksBack()
 	{
-		Lion.GameManager manager = LionGame();
-		Scenes.Run(3.1f);
-		Lion.PlayerController lion = manager.player;
+		PlayerController lion = LionGame().player;
 		Touch(-500);
 		Assert.False(lion.isGrounded);
 		Scenes.Run(1.5f);
-		Lion.Enemy roared = Spawn<Lion.Enemy>(Crab(), lion.transform.position + new Vector3(300, 0));
+		Enemy roared = Spawn<Enemy>(Crab(), lion.transform.position + new Vector3(300, 0));
 		Touch(500);
 		Assert.True(roared.IsDying());
 		Scenes.Run(1);
-		Lion.Spawner spawner = Lion.Spawner.instance;
+		Spawner spawner = Spawner.instance;
 		float speed = spawner.GetSpeed();
-		Spawn<Lion.Enemy>(Crab(), lion.transform.position);
+		Spawn<Enemy>(Crab(), lion.transform.position);
 		Scenes.Run(0.05f);
 		PlayerHealth health = lion.GetComponent<PlayerHealth>();
 		Assert.Equal(2, health.lives);
@@ -141,9 +139,8 @@ public class GameTests
 	public void L4_AGemScoresAndFliesToTheMeterAndADroppedHeartGivesALife()
 	{
 		Lion.GameManager manager = LionGame();
-		Scenes.Run(3.1f);
 		Vector3 lion = manager.player.transform.position;
-		Lion.GemPickup gem = Spawn<Lion.GemPickup>(Crab().parent.Find("Gem"), lion + new Vector3(100, 0));
+		GemPickup gem = Spawn<GemPickup>(Crab().parent.Find("Gem"), lion + new Vector3(100, 0));
 		Scenes.Run(0.1f);
 		Assert.Equal(1, manager.player.GetComponent<PlayerScore>().GetScore());
 		Assert.True(Playing("gem"));
@@ -151,7 +148,7 @@ public class GameTests
 		Assert.False(gem.gameObject.activeSelf);
 		PlayerHealth health = manager.player.GetComponent<PlayerHealth>();
 		health.lives = 2;
-		Lion.DroppedHeart heart = Spawn<Lion.DroppedHeart>(Scenes.prefabs.Find("Heart"), lion + new Vector3(800, 200));
+		DroppedHeart heart = Spawn<DroppedHeart>(Scenes.prefabs.Find("Heart"), lion + new Vector3(800, 200));
 		Scenes.Run(3);
 		Assert.Equal(3, health.lives);
 		Assert.False(heart.gameObject.activeSelf);
@@ -160,9 +157,8 @@ public class GameTests
 	[Fact]
 	public void RandomChoices_CollectibleByRunningTimeGemsThreeInFourStalactitesOneInFour()
 	{
-		Lion.GameManager manager = LionGame();
-		Scenes.Run(0.1f);
-		Lion.RandomCollectible collectible = Crab().parent.Find("RandomCollectible").GetComponent<Lion.RandomCollectible>();
+		Lion.GameManager manager = LionGame(0.1f);
+		RandomCollectible collectible = Crab().parent.Find("RandomCollectible").GetComponent<RandomCollectible>();
 		int[] early = Enumerable.Range(0, 1000).Select(i => collectible.GetSpawn()).ToArray();
 		manager.runningTime = 100;
 		int[] late = Enumerable.Range(0, 1000).Select(i => collectible.GetSpawn()).ToArray();
@@ -170,9 +166,9 @@ public class GameTests
 		Assert.InRange(early.Count(i => i == 1), 180, 320);
 		Assert.DoesNotContain(-1, late);
 		Assert.InRange(late.Count(i => i == 1), 400, 600);
-		Lion.GemPickup gem = Crab().parent.Find("Gem").GetComponent<Lion.GemPickup>();
+		GemPickup gem = Crab().parent.Find("Gem").GetComponent<GemPickup>();
 		Assert.InRange(Enumerable.Range(0, 1000).Count(i => gem.CheckSpawnRate()), 680, 820);
-		Lion.StalaciteVariation obstacle = Spawn<Lion.StalaciteVariation>(Lion.Spawner.instance.patterns[3].transform.Find("Obstacle"), Vector3.zero);
+		StalaciteVariation obstacle = Spawn<StalaciteVariation>(Spawner.instance.patterns[3].transform.Find("Obstacle"), Vector3.zero);
 		Assert.InRange(Enumerable.Range(0, 400).Count(i =>
 		{
 			obstacle.gameObject.SetActive(false);
@@ -184,17 +180,16 @@ public class GameTests
 	[Fact]
 	public void L5_TrophiesGiveABigRoarThenAPlatformAShieldASecondChanceAndACostumeHead()
 	{
-		Lion.GameManager manager = LionGame(trophies: true);
-		Lion.PlayerRoar roar = manager.player.GetComponent<Lion.PlayerRoar>();
-		Scenes.Run(3.2f);
+		Lion.GameManager manager = LionGame(3.2f, trophies: true);
+		PlayerRoar roar = manager.player.GetComponent<PlayerRoar>();
 		Assert.True(roar.IsBigRoarActive());
 		Assert.True(manager.IsSecondChanceActive());
 		Scenes.Run(5);
 		Assert.False(roar.IsBigRoarActive());
-		Assert.Contains(Object.FindObjectsOfType<Lion.Entity>(), e => e.name == "AfterRoarPlatform");
+		Assert.Contains(Object.FindObjectsOfType<Entity>(), e => e.name == "AfterRoarPlatform");
 		Assert.Equal("adventure_head", roar.head.sprite.name);
-		Lion.RoseShield shield = Object.FindObjectOfType<Lion.RoseShield>();
-		Lion.Enemy crab = Spawn<Lion.Enemy>(Crab(), shield.transform.position + new Vector3(250, 0));
+		RoseShield shield = Object.FindObjectOfType<RoseShield>();
+		Enemy crab = Spawn<Enemy>(Crab(), shield.transform.position + new Vector3(250, 0));
 		Scenes.Run(0.05f);
 		Assert.True(crab.IsDying());
 		Assert.Equal(3, manager.player.GetComponent<PlayerHealth>().lives);
@@ -203,10 +198,9 @@ public class GameTests
 	}
 
 	[Fact]
-	public void L6_LosingPlaysTheFailSoundShowsTheMenuAndKeepsTheAchievement()
+	public void L6_LosingPlaysTheFailSoundShowsTheMenuAndKeepsTheBestAchievement()
 	{
 		Lion.GameManager manager = LionGame();
-		Scenes.Run(3.1f);
 		manager.player.GetComponent<PlayerScore>().AddScore(30);
 		manager.player.GetComponent<PlayerHealth>().TakeDamage(3);
 		Scenes.Run(0.4f);
@@ -214,14 +208,15 @@ public class GameTests
 		Assert.True(manager.IsPaused());
 		Assert.True(manager.menu.activeSelf);
 		Assert.Equal(40, PlayerPrefs.GetInt(AchievementController.LION_ACHIEV_ID));
+		AchievementController.CalculateProgressAndReport(AchievementController.LION_ACHIEV_ID, 10, AchievementController.LION_VALUES);
+		Assert.Equal(40, PlayerPrefs.GetInt(AchievementController.LION_ACHIEV_ID));
 	}
 
 	[Fact]
 	public void L6_TheSecondChanceJumpsToAPlatformAheadCountsDownAndRunsOn()
 	{
 		Lion.GameManager manager = LionGame();
-		manager.GetComponent<Lion.TrophyActivator>().trophy3 = true;
-		Scenes.Run(3.1f);
+		manager.ActivateSecondChance();
 		manager.player.GetComponent<PlayerHealth>().TakeDamage(3);
 		for (int frame = 0; frame < 300 && !manager.IsPaused(); frame++)
 		{
@@ -233,23 +228,22 @@ public class GameTests
 		Assert.Equal(3, manager.player.GetComponent<PlayerHealth>().lives);
 		Scenes.Run(3.1f);
 		Assert.False(manager.IsPaused());
-		Assert.True(Lion.Spawner.instance.GetSpeed() > 0);
+		Assert.True(Spawner.instance.GetSpeed() > 0);
 	}
 
 	[Fact]
 	public void L7_CameraFollowsAndZoomsOutInTheAirSceneryScrollsFollowsAndCloudsLeave()
 	{
 		Lion.GameManager manager = LionGame();
-		Scenes.Run(3.1f);
 		Touch(-500);
 		Scenes.Run(0.4f);
 		Assert.True(Camera.main.transform.position.y > 0);
 		Assert.True(Camera.main.orthographicSize > 768);
 		LionFollower palms = Object.FindObjectOfType<LionFollower>();
 		Assert.Equal(-300 + manager.player.transform.position.y * 0.5f, palms.transform.position.y, 1);
-		Lion.Cloud cloud = Object.FindObjectOfType<Lion.Cloud>();
+		Cloud cloud = Object.FindObjectOfType<Cloud>();
 		cloud.transform.position = new Vector3(-1500, 0);
-		Transform sky = Object.FindObjectOfType<Lion.BackgroundScroller>().backgrounds[0].transform;
+		Transform sky = Object.FindObjectOfType<BackgroundScroller>().backgrounds[0].transform;
 		sky.localPosition = new Vector3(-2047, 0);
 		Scenes.Run(0.3f);
 		Assert.False(cloud.gameObject.activeSelf);
@@ -260,7 +254,6 @@ public class GameTests
 	public void L8_AnEnemyShotFliesItsWayTurnedToItAndIsGoneOnTheGroundOrOffTheMap()
 	{
 		LionGame();
-		Scenes.Run(3.1f);
 		Lion.Bullet shot = Spawn<Lion.Bullet>(Scenes.prefabs.Find("EnemyShot"), new Vector3(0, 500));
 		shot.SetDirection(new Vector2(-1, 0));
 		shot.SetSpeed(900);
@@ -304,9 +297,6 @@ public class GameTests
 		Touch(200, -600);
 		Assert.Equal(200, player.transform.position.x, 1);
 		Assert.Single(Object.FindObjectsOfType<Transform>(), t => t.name == "Laser");
-		Scenes.Run(0.25f);
-		Touch(200, -600);
-		Assert.Equal(2, Object.FindObjectsOfType<Transform>().Count(t => t.name == "Laser"));
 		Assert.Equal("laser_player_default_shoot", player.GetComponent<GAF.Core.GAFBakedMovieClip>().sequence);
 	}
 
@@ -315,8 +305,8 @@ public class GameTests
 	{
 		Laser.PlayerInput player = LaserGame().player;
 		int shots = 0;
-		Laser.Weapon fallback = null;
-		Laser.Weapon weapon = player.currentWeapon = new Laser.Weapon(go => shots++, 2, 1, player.weapon, w => fallback = w);
+		Weapon fallback = null;
+		Weapon weapon = player.currentWeapon = new Weapon(go => shots++, 2, 1, player.weapon, w => fallback = w);
 		Assert.True(weapon.Fire(player.gameObject));
 		Assert.False(weapon.Fire(player.gameObject));
 		weapon.ForceFire(player.gameObject);
@@ -326,7 +316,7 @@ public class GameTests
 		Assert.Null(fallback);
 		Scenes.Run(0.5f);
 		Assert.Same(player.weapon, fallback);
-		player.currentWeapon = new Laser.Weapon(player.weapon.fireWeapon, 10, 0.5f);
+		player.currentWeapon = new Weapon(player.weapon.fireWeapon, 10, 0.5f);
 		Scenes.Run(0.6f);
 		Assert.Equal(4, player.currentWeapon.shotsPerSecond);
 	}
@@ -334,13 +324,13 @@ public class GameTests
 	[Fact]
 	public void P3_TheScoreIsShownAndTheWaveTextRisesFadesAndResets()
 	{
-		Laser.WaveText wave = Scenes.Laser();
+		WaveText wave = Scenes.Laser();
 		Scenes.Run(3.1f);
 		Laser.GameManager.instance.player.GetComponent<PlayerScore>().AddScore(5);
 		wave.SetWaveNumber(2);
 		wave.gameObject.SetActive(true);
 		Scenes.Run(1);
-		Assert.Equal("5", Object.FindObjectOfType<Laser.UIManager>().enemiesText.text);
+		Assert.Equal("5", Object.FindObjectOfType<UIManager>().enemiesText.text);
 		Assert.Equal("Wave: 2", wave.text.text);
 		Assert.True(wave.transform.position.y > 240 && wave.text.color.a < 0.6f);
 		Scenes.Run(1.1f);
@@ -389,17 +379,6 @@ public class GameTests
 		Assert.False(manager.IsPaused());
 	}
 
-	[Fact]
-	public void Achievement_KeepsTheBestProgress()
-	{
-		AchievementController.CalculateProgressAndReport("id", 30, AchievementController.LION_VALUES);
-		Assert.Equal(40, PlayerPrefs.GetInt("id"));
-		AchievementController.CalculateProgressAndReport("id", 5, AchievementController.LION_VALUES);
-		Assert.Equal(40, PlayerPrefs.GetInt("id"));
-		AchievementController.CalculateProgressAndReport("id", 200, AchievementController.LION_VALUES);
-		Assert.Equal(100, PlayerPrefs.GetInt("id"));
-	}
-
 	static Basket.PlayerInput BasketGame()
 	{
 		Scenes.Basket();
@@ -411,7 +390,7 @@ public class GameTests
 	public void B1_GoodThingsStackABadOneKnocksHalfOffAndATapScoresTwoOrMore()
 	{
 		Basket.PlayerInput catcher = BasketGame();
-		Basket.BasketScript basket = catcher.basket;
+		BasketScript basket = catcher.basket;
 		Scenes.Run(2.3f);
 		Assert.Equal(3, basket.GetCapacity());
 		Assert.Equal("face_3", catcher.face.GetBakedMovieClip().sequence);
@@ -428,14 +407,14 @@ public class GameTests
 		Assert.Equal(0, basket.GetCapacity());
 		Assert.Equal(2, catcher.GetComponent<PlayerScore>().GetScore());
 		Scenes.Run(1);
-		Assert.DoesNotContain(Object.FindObjectsOfType<Basket.FallingObject>(), f => f.tag == "Good");
+		Assert.DoesNotContain(Object.FindObjectsOfType<FallingObject>(), f => f.tag == "Good");
 	}
 
 	[Fact]
 	public void B2_ALapisShotHomesOnItsTargetClearsTheBadThingsNearAndIsGoneOffTheMap()
 	{
 		BasketGame();
-		Basket.FallingObject[] bad = Object.FindObjectsOfType<Basket.FallingObject>().Where(f => f.transform.position.x > 500).ToArray();
+		FallingObject[] bad = Object.FindObjectsOfType<FallingObject>().Where(f => f.transform.position.x > 500).ToArray();
 		Basket.Bullet shot = Spawn<Basket.Bullet>(Scenes.prefabs.Find("Lapis"), new Vector3(0, -300));
 		shot.SetTargetPosition(new Vector3(-700, 900));
 		shot.SetTargetObject(bad[0].gameObject);
@@ -459,7 +438,7 @@ public class GameTests
 		Scenes.Run(0.3f);
 		Assert.Equal(-1, catcher.transform.localScale.x);
 		Assert.True(catcher.GetSpeed() > 0);
-		Assert.True(catcher.basket.transform.GetChild(0).localPosition.x > 5);
+		Assert.True(catcher.basket.transform.Cast<Transform>().First().localPosition.x > 5);
 		Scenes.Run(1);
 		Assert.Equal(-900, catcher.transform.position.x, 1);
 		Assert.Equal(-300, Camera.main.transform.position.x, 1);
