@@ -154,27 +154,25 @@ public class GameTests
 		Assert.False(heart.gameObject.activeSelf);
 	}
 
+	// How many of the named things 400 spawns of the pattern bring.
+	static int Spawned(string pattern, string name)
+	{
+		for (int i = 0; i < 400; i++)
+		{
+			Spawner.instance.SpawnPattern(pattern);
+		}
+		return Object.FindObjectsOfType<Transform>().Count(t => t.name == name && t.gameObject.activeInHierarchy);
+	}
+
 	[Fact]
-	public void RandomChoices_CollectibleByRunningTimeGemsThreeInFourStalactitesOneInFour()
+	public void RandomChoices_GemsThreeInFourCollectiblesByRunningTimeStalactitesOneInFour()
 	{
 		Lion.GameManager manager = LionGame(0.1f);
-		RandomCollectible collectible = Crab().parent.Find("RandomCollectible").GetComponent<RandomCollectible>();
-		int[] early = Enumerable.Range(0, 1000).Select(i => collectible.GetSpawn()).ToArray();
+		Assert.InRange(Spawned("Early1", "Gem"), 540, 660);
+		Assert.InRange(Spawned("Pattern1", "Heart"), 60, 140);
 		manager.runningTime = 100;
-		int[] late = Enumerable.Range(0, 1000).Select(i => collectible.GetSpawn()).ToArray();
-		Assert.InRange(early.Count(i => i == -1), 400, 600);
-		Assert.InRange(early.Count(i => i == 1), 180, 320);
-		Assert.DoesNotContain(-1, late);
-		Assert.InRange(late.Count(i => i == 1), 400, 600);
-		GemPickup gem = Crab().parent.Find("Gem").GetComponent<GemPickup>();
-		Assert.InRange(Enumerable.Range(0, 1000).Count(i => gem.CheckSpawnRate()), 680, 820);
-		StalaciteVariation obstacle = Spawn<StalaciteVariation>(Spawner.instance.patterns[3].transform.Find("Obstacle"), Vector3.zero);
-		Assert.InRange(Enumerable.Range(0, 400).Count(i =>
-		{
-			obstacle.gameObject.SetActive(false);
-			obstacle.gameObject.SetActive(true);
-			return obstacle.stalaciteObjects[0].activeSelf && !obstacle.normalObjects[0].activeSelf;
-		}), 60, 140);
+		Assert.InRange(Spawned("Pattern1", "Heart"), 100 + 150, 100 + 250);
+		Assert.InRange(Spawned("Pattern2", "Stalactite"), 60, 140);
 	}
 
 	[Fact]
