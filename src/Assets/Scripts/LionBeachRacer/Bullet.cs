@@ -10,7 +10,7 @@ namespace LionBeachRacer
         public void SetDirection(Vector2 dir)
         {
             direction = dir.normalized;
-            transform.localRotation = Quaternion.Euler(0, 0, 57.295776f * Mathf.Atan2(direction.y, direction.x) + 90);
+            transform.localRotation = Quaternion.Euler(0, 0, Mathf.Rad2Deg * Mathf.Atan2(direction.y, direction.x) + 90);
         }
 
         public void SetSpeed(float speed)
