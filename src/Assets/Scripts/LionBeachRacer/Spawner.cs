@@ -136,9 +136,8 @@ namespace LionBeachRacer
 		{
 			GameObject go = ObjectPool.SpawnGameObject(afterRoarPlatform);
 			
-			float lastPos = 0;
 			MapSize size = GameManager.instance.GetMapSize();
-			lastPos = Mathf.Max(size.max.x, lastSpawnedObject.transform.position.x) + 1000;
+			float lastPos = Mathf.Max(size.max.x, lastSpawnedObject.transform.position.x) + 1000;
 
 			SpawnObject(go);
 			
@@ -184,8 +183,7 @@ namespace LionBeachRacer
 
 			if(knockback)
 			{
-				float tempMapSpeed = knockbackStartSpeed - -knockbackStrength;
-				mapSpeed = -knockbackStrength + tempMapSpeed * knockbackTime / knockbackDuration;
+				mapSpeed = -knockbackStrength + (knockbackStartSpeed + knockbackStrength) * knockbackTime / knockbackDuration;
 
 				mapSpeedWithoutKnockback = knockbackStartSpeed;
 
