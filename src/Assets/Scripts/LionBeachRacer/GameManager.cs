@@ -79,7 +79,7 @@ namespace LionBeachRacer
         IEnumerator JumpToPlatform()
         {
             float colRadius = 2000;
-            float platforms = 0;
+            int platforms = 0;
             GameObject nearestPlatform = null;
             while (platforms == 0)
             {
@@ -87,15 +87,15 @@ namespace LionBeachRacer
                 colRadius *= 2;
 	       		platforms = 0;
             	float dist = float.MaxValue;
-            	foreach (var i in cols)
+            	foreach (var col in cols)
                 {
-                    if (i.tag != "Ground") { continue; }
+                    if (col.tag != "Ground") { continue; }
 
-		            Vector2 currentDist = i.transform.position - player.transform.position;
+		            Vector2 currentDist = col.transform.position - player.transform.position;
 		            if (currentDist.y < dist && Mathf.Sign(currentDist.x) == 1)
                     {
                         dist = currentDist.y;
-                        nearestPlatform = i.gameObject;
+                        nearestPlatform = col.gameObject;
                         ++platforms;
 		            }
 	            }
@@ -114,13 +114,13 @@ namespace LionBeachRacer
             }
 
             float moveSpeed = 1000f;
-        	Vector2 deltaPos = (Vector2)(new Vector3(nearestPlatform.transform.position.x, ySpot) - player.transform.position);
+        	Vector2 deltaPos = new Vector3(nearestPlatform.transform.position.x, ySpot) - player.transform.position;
             float moveDuration = deltaPos.magnitude / moveSpeed;
-            LTDescr playerTween = LeanTween.move(player.gameObject, new Vector3(player.transform.position.x, ySpot, 0), moveDuration);
+            LeanTween.move(player.gameObject, new Vector3(player.transform.position.x, ySpot, 0), moveDuration);
             Entity[] entities = FindObjectsOfType<Entity>();
-            foreach (var i in entities)
+            foreach (var entity in entities)
             {
-                LeanTween.moveX(i.gameObject, i.transform.position.x - deltaPos.x, moveDuration).setEaseOutSine();
+                LeanTween.moveX(entity.gameObject, entity.transform.position.x - deltaPos.x, moveDuration).setEaseOutSine();
             }
 
             CameraFollow cam = Camera.main.GetComponent<CameraFollow>();
@@ -140,9 +140,9 @@ namespace LionBeachRacer
             }
 
             player.RotateToGroundInstantly();
-            foreach (var i in player.GetComponent<PlayerHealth>().materials)
+            foreach (var material in player.GetComponent<PlayerHealth>().materials)
             {
-                i.SetFloat("_FlashAmount", 0);
+                material.SetFloat("_FlashAmount", 0);
             }
 
             Pause(false);
