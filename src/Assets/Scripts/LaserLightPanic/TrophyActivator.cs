@@ -15,9 +15,9 @@ namespace LaserLightPanic
             // Increase the player's max health and give an extra heart
             extraHeart.SetActive(true);
 
-            PlayerHealth heartAmount = GameManager.instance.player.GetComponent<PlayerHealth>();
-            heartAmount.maxLives++;
-            heartAmount.AddHealth(1);
+            PlayerHealth playerHealth = GameManager.instance.player.GetComponent<PlayerHealth>();
+            playerHealth.maxLives++;
+            playerHealth.AddHealth(1);
         }
         protected override void ActivateTrophy2()
         {

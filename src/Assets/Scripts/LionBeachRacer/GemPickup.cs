@@ -29,8 +29,8 @@ namespace LionBeachRacer
                 return false;
             }
             pickedUp = true;
-            var src = GetComponent<CollectibleFlying>();
-            src.StartFlying(gameObject, player.GetComponent<PlayerScore>().roarMeterContainer.gameObject, 0.5f);
+            var flying = GetComponent<CollectibleFlying>();
+            flying.StartFlying(gameObject, player.GetComponent<PlayerScore>().roarMeterContainer.gameObject, 0.5f);
             player.GetComponent<PlayerScore>().AddGem();
 
             // Create a particle system

@@ -84,15 +84,15 @@ namespace BriteRa
 				{
 					Camera.main.GetComponent<ScreenShake>().StartShake(new Vector2(1,1), 0.5f, null);
 
-					int temp = stackObjects.Count;
-					int removeCount = (int)Mathf.Ceil(temp / 2f);
+					int stackCount = stackObjects.Count;
+					int removeCount = (int)Mathf.Ceil(stackCount / 2f);
 					for(int i=1; i<=removeCount; ++i)
 					{
-						StartCoroutine(stackObjects[temp - i].GetComponent<FallingObject>().HitByGreenItem());
-						stackObjects.RemoveAt(temp - i);
+						StartCoroutine(stackObjects[stackCount - i].GetComponent<FallingObject>().HitByGreenItem());
+						stackObjects.RemoveAt(stackCount - i);
 					}
 				
-					capacity = temp - removeCount;
+					capacity = stackCount - removeCount;
 
 					Vector3 objPosition = transform.position;
 					if(capacity > 0)

@@ -30,8 +30,8 @@ namespace BriteRa
 
 		private void Explode()
 		{
-			Collider2D[] other = Physics2D.OverlapCircleAll(transform.position,100);
-			foreach(Collider2D col in other)
+			Collider2D[] colliders = Physics2D.OverlapCircleAll(transform.position,100);
+			foreach(Collider2D col in colliders)
 			{
 				if(col.tag == "Bad")
 				{
